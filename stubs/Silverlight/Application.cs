@@ -52,7 +52,7 @@ namespace System.Windows
             foreach (XElement element in root.Descendants())
             {
                 Type type = typeof(UIElement).Assembly.GetType("System.Windows.Controls." + element.Name.LocalName);
-                if (type == null || !typeof(UIElement).IsAssignableFrom(type))
+                if (type == null)
                 {
                     continue;
                 }
