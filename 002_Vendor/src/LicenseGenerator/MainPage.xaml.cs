@@ -46,9 +46,9 @@ namespace Vendor.LicenseGenerator
             var signature = RSAManaged.RSAManaged.Sign(bytes, _privateKey, shaM);
             shaM.Clear();
 
-            var licenseString = new License { Id = guid, AssemblyName = assemblyName, AuthorisedApp = authorisedApp, Signature = signature };
+            var license = new License { Id = guid, AssemblyName = assemblyName, AuthorisedApp = authorisedApp, Signature = signature };
 
-            return License.ToXmlString(licenseString);
+            return License.ToXmlString(license);
         }
 
         private void btnSave_Click(object sender, RoutedEventArgs e)
